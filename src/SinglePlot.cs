@@ -253,13 +253,17 @@ namespace OzonesondeViewer
         }
 
         /// <summary>
-        /// Cancelling the close keeps the form and its collected points alive, so it can be shown
-        /// again and keep receiving AddPoint calls.
+        /// Cancelling a user's close keeps the form and its collected points alive, so it can be
+        /// shown again and keep receiving AddPoint calls. Other closes, such as an application exit
+        /// or Windows shutting down, go ahead.
         /// </summary>
         private void SinglePlot_FormClosing(object sender, FormClosingEventArgs e)
         {
-            this.Hide();
-            e.Cancel = true;
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                this.Hide();
+                e.Cancel = true;
+            }
         }
         
     }
